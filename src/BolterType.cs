@@ -6,7 +6,7 @@ public enum BoltAnim
     PongPing
 }
 public enum BombType {
-    Blastable,
+    Explosive,
     Solid
 }
 [System.Serializable]

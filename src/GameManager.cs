@@ -92,6 +92,16 @@ public class GameManager : MonoBehaviour
         Instantiate(carDestroyPrefab, currCar.transform.position, Quaternion.identity);
         SoundsManager.Instance.PlayClip(AudioClipType.Destroy);
         currCar.gameObject.SetActive(false);
+        // An equipped revive continues once; otherwise the results screen opens and pays out.
+        if (reviveActive)
+        {
+            reviveActive = false;
+            UIManager.Instance.StartGame(false);
+        }
+        else
+        {
+            UIManager.Instance.ShowScreen(SCREENS.GAME_OVER);
+        }
     }
     public void EndTimerBoost()
     {
