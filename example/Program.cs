@@ -65,11 +65,12 @@ public static class Program
         }
     }
 
-    // The active UI as an indented tree: name: text, or name: sprite (and its fill when not full).
+    // The active UI and camera overlays as an indented tree: name: text, or name: sprite (and its fill when not full).
     public static void Print()
     {
-        foreach (Transform t in GameObject.Find("Canvas").transform)
-            Print(t, "");
+        foreach (var name in new[] { "Canvas", "Camera" })
+            foreach (Transform t in GameObject.Find(name).transform)
+                Print(t, "");
     }
 
     static void Print(Transform t, string indent)

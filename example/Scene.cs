@@ -258,7 +258,7 @@ public static class Scene
         foreach (var (name, x) in new[] { (CarController.DESPAWN, 20f), (CarController.SKYCHANGER, 200f) })
             Collider<BoxCollider2D>(Make(name, t, x, 20), true, 1).size = new Vector2(1, 60);
         foreach (var (type, x, y) in new[] { (BoosterType.Coin, 25f, 1f), (BoosterType.Coin, 27, 1), (BoosterType.Coin, 29, 1), (BoosterType.Magnet, 40, 1),
-            (BoosterType.Coin, 50, 6), (BoosterType.Coin, 52, 6), (BoosterType.Fuel, 120, 1), (BoosterType.Spark, 150, 1), (BoosterType.NitroBoost, 190, 1) })
+            (BoosterType.Coin, 50, 6), (BoosterType.Coin, 52, 6), (BoosterType.Fuel, 75, 1), (BoosterType.Spark, 150, 1), (BoosterType.NitroBoost, 190, 1) })
         {
             if (type == BoosterType.Fuel && !fuel)
                 continue;
@@ -292,8 +292,9 @@ public static class Scene
         Collider<BoxCollider2D>(car, false, 1).size = new Vector2(3, 1);
         var cc = car.AddComponent<CarController>();
         cc.rb = car.AddComponent<Rigidbody2D>();
-        cc.rb.mass = 2;
-        cc.frontForce = cc.backForce = 400;
+        cc.rb.mass = 1.5f;
+        cc.rb.gravityScale = 2;
+        cc.frontForce = cc.backForce = 100;
         cc.backWheel = car.AddComponent<WheelJoint2D>();
         cc.frontWheel = car.AddComponent<WheelJoint2D>();
         cc.wheels = new[] { ("Wheel_Front", 1.2f), ("Wheel_Back", -1.2f) }.Select(w =>
