@@ -103,7 +103,9 @@ public class GameTests
     [Fact]
     public void BoosterIsBoughtKeptAppliedAndUsedUp()
     {
-        Do("send UIManager ShowScreen 2", "send BoosterManager OnClickEquip 0");
+        Do("send UIManager ShowScreen 2");
+        Assert.Equal("200", GameObject.Find("BoosterItem0").GetComponent<UIBoosterItem>().priceText.text);
+        Do("send BoosterManager OnClickEquip 0");
         Assert.Equal(1800, GM.Coins);
         Load();
         Assert.Equal(BoosterType.Fuel, Slot(0).BoostTyp);
@@ -171,7 +173,9 @@ public class GameTests
         Drive(100);
         Do("wait 0.2", "swipe up");
         Assert.True(Car.inJump && Car.rb.velocity.y > 0);
-        Do("wait 0.3", "swipe down");
+        Do("wait 0.3");
+        Assert.True(GM.airTimer.timeText.gameObject.activeSelf);
+        Do("swipe down");
         Assert.True(Car.inAntiJump && Car.rb.velocity.y < -50);
         Do("swipe right");
         Assert.True(GM.wiperObject.activeSelf);
@@ -337,7 +341,9 @@ public class GameTests
         Until(() => UI.screens[4].activeSelf, 60);
         int distance = (int)GM.Distance;
         int reward = distance / 4 + 2 * GM.ZombiesKilled + GM.CoinsCollected;
-        Assert.Equal(reward.ToString(), UI.screens[4].GetComponent<GameOver>().totalCurrency.text);
+        var results = UI.screens[4].GetComponent<GameOver>();
+        Assert.Equal(reward.ToString(), results.totalCurrency.text);
+        Assert.Equal((distance / 4).ToString(), results.gameoverItems[0].rewardText.text);
         Assert.Equal(2000 + reward, GM.Coins);
         Assert.Equal(distance, PlayerPrefs.GetInt(UIManager.SCORE + 0));
         // A shorter run keeps the best distance.
@@ -402,6 +408,7 @@ public class GameTests
     [Fact]
     public void SettingsAreAppliedAndSaved()
     {
+        Assert.True(GM.tutMan.tutObj.activeSelf);
         Do("send UIManager ShowSettings", "send GameManager OnClickChangeInputMode true", "send GameManager OnChangeTutorialState false", "send GameManager SetTiltSensitvity 1");
         Assert.True(UI.dialogs[0].activeSelf && GM.touchTiltImg[1].activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt(GameManager.TILT));
