@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public static class Scene
 {
     public const int GroundLayer = 8, CarLayer = 9, ZombieLayer = 10;
-    public const float SegmentLength = 250;
+    public const float SegmentLength = 200;
 
     static GameObject Make(string name, Transform parent, float x = 0, float y = 0, bool active = true)
     {
@@ -198,7 +198,7 @@ public static class Scene
 
         var spawn = Add<SpawnManager>("SpawnManager", r);
         spawn.envSprites = Sprites("Desert", "Forest", "Snow", "City");
-        spawn.envs = new[] { Segment(spawn.transform, 0, false), Segment(spawn.transform, 1, true) };
+        spawn.envs = new[] { Segment(spawn.transform, 0), Segment(spawn.transform, 1) };
 
         var cam = Add<CameraController>("Camera", r, 0, 0);
         cam.transform.position = new Vector3(0, 0, -15);
@@ -243,9 +243,9 @@ public static class Scene
         return root;
     }
 
-    // A track segment: ground, coins on the road and above it, pickups, a bomb, zombies, the two
-    // triggers and where the next one starts.
-    static Env Segment(Transform parent, int i, bool fuel)
+    // A track segment: ground, coins on the road and above it, pickups (fuel hangs above the road:
+    // a jump catches it), a bomb, zombies, the two triggers and where the next one starts.
+    static Env Segment(Transform parent, int i)
     {
         var env = Add<Env>("Env" + i, parent, 0, 0, false);
         var t = env.transform;
@@ -255,19 +255,17 @@ public static class Scene
         ground.layer = GroundLayer;
         Collider<BoxCollider2D>(ground, false, 1).size = new Vector2(SegmentLength, 2);
         env.nextSpawnPos = Make("nextSpawnPos", t, SegmentLength, 0).transform;
-        foreach (var (name, x) in new[] { (CarController.DESPAWN, 20f), (CarController.SKYCHANGER, 200f) })
+        foreach (var (name, x) in new[] { (CarController.DESPAWN, 20f), (CarController.SKYCHANGER, 180f) })
             Collider<BoxCollider2D>(Make(name, t, x, 20), true, 1).size = new Vector2(1, 60);
         foreach (var (type, x, y) in new[] { (BoosterType.Coin, 25f, 1f), (BoosterType.Coin, 27, 1), (BoosterType.Coin, 29, 1), (BoosterType.Magnet, 40, 1),
-            (BoosterType.Coin, 50, 6), (BoosterType.Coin, 52, 6), (BoosterType.Fuel, 75, 1), (BoosterType.Spark, 150, 1), (BoosterType.NitroBoost, 190, 1) })
+            (BoosterType.Coin, 50, 6), (BoosterType.Coin, 52, 6), (BoosterType.Fuel, 75, 5), (BoosterType.Spark, 120, 1), (BoosterType.NitroBoost, 165, 1) })
         {
-            if (type == BoosterType.Fuel && !fuel)
-                continue;
             var p = Make(type.ToString(), t, x, y);
             p.AddComponent<SpriteRenderer>();
-            Collider<CircleCollider2D>(p, true, 0.5f);
+            Collider<CircleCollider2D>(p, true, type == BoosterType.Fuel ? 2 : 0.5f);
             p.AddComponent<BoostPickup>().boostType = type;
         }
-        foreach (var x in new[] { 60f, 66f, 165f })
+        foreach (var x in new[] { 60f, 66f, 140f })
         {
             var z = Make("Zombie", t, x, 1);
             z.layer = ZombieLayer;

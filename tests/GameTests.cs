@@ -239,9 +239,11 @@ public class GameTests
         Until(() => Car.SparkActive);
         Assert.True(Car.spark.gameObject.activeSelf);
         Until(() => Car.NitroActive && GM.nitroTimer.timeText.text == "5");
-        Until(() => GM.Distance > 300);
-        Assert.True(GM.fuelTime.fillImg.fillAmount < 0.7f);
-        Until(() => GM.fuelTime.fillImg.fillAmount > 0.95f, 3);
+        // Fuel hangs above the road: a jump catches it and refills.
+        Car.transform.position = new Vector3(55, 1.2f);
+        Assert.True(GM.fuelTime.fillImg.fillAmount < 0.8f);
+        Do("wait 0.1", "swipe up");
+        Until(() => GM.fuelTime.fillImg.fillAmount > 0.95f, 2);
     }
 
     [Fact]
@@ -262,7 +264,7 @@ public class GameTests
         Until(() => GM.ZombiesKilled == 1, 1);
         Assert.Equal("b", OnTrack<Animator>(0, "Zombie").state);
         Assert.True(GM.cam.bloodObj[0].gameObject.activeSelf);
-        Car.transform.position = new Vector3(145, 1.2f);
+        Car.transform.position = new Vector3(115, 1.2f);
         Until(() => GM.ZombiesKilled == 2);
         Assert.Equal("s", Env(0).GetComponentsInChildren<Animator>().Last(a => a.name == "Zombie").state);
         Assert.True(Car.spark.shockObj.activeSelf);
@@ -292,17 +294,17 @@ public class GameTests
     {
         Drive(20);
         Until(() => GM.CoinsCollected == 3, 1);
-        Car.transform.position = new Vector3(195, 1.2f);
+        Car.transform.position = new Vector3(175, 1.2f);
         Until(() => Env(1).activeSelf, 1);
         Assert.Equal(Scene.SegmentLength, Env(1).transform.position.x);
         Assert.Equal(1, SpawnManager.Instance.EnvIndex);
         Assert.Equal("Forest", SpawnManager.Instance.envs[1].bgSpRend.sprite.name);
         Do("wait 5.1");
         Assert.Equal(1.2f, GM.cam.bg.localPosition.y, 3);
-        Car.transform.position = new Vector3(265, 1.2f);
+        Car.transform.position = new Vector3(215, 1.2f);
         Until(() => !Env(0).activeSelf, 1);
         // The next turn brings the first segment back, its coins reset.
-        Car.transform.position = new Vector3(445, 1.2f);
+        Car.transform.position = new Vector3(375, 1.2f);
         Until(() => Env(0).activeSelf, 1);
         Assert.Equal(2 * Scene.SegmentLength, Env(0).transform.position.x);
         Assert.True(OnTrack<BoostPickup>(0, "Coin").spriteRend.enabled);
