@@ -51,6 +51,8 @@ public static class Program
                 Engine.Frame();
                 Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = start + d } };
                 Engine.Frame();
+                Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = start + d } };
+                Engine.Frame();
                 Input.touches = new Touch[0];
                 break;
             case "tilt":

@@ -21,6 +21,8 @@ public class Bomb : MonoBehaviour
     private Vector2 dist;
     // ensure one time bump
     private bool alreadyBlasted;
+    // the bomb whose warning is shown, so a far bomb does not hide a near one's
+    private static Bomb warned;
 
     #endregion
 
@@ -37,7 +39,12 @@ public class Bomb : MonoBehaviour
             dist = transform.position - GameManager.currCar.transform.position;
             // The warning shows only while the bomb is ahead of the car and under 50 units away on
             // x. For example, a bomb at x=120 and a car at x=90 give 30, so the warning is shown.
-            UIManager.Instance.ShowWarning(dist.x < 50 && dist.x > 0);
+            bool near = dist.x < 50 && dist.x > 0;
+            if (near || warned == this)
+            {
+                warned = near ? this : null;
+                UIManager.Instance.ShowWarning(near);
+            }
         }
     }
 

@@ -363,9 +363,8 @@ public class CarController : MonoBehaviour
                     fp = finger.position;
                     lp = finger.position;
                 }
-                // Every Moved frame past the threshold fires again; Jump and AntiJump guard
-                // themselves with their in-progress flags.
-                if (finger.phase == TouchPhase.Moved)
+                // A drag counts once, when the finger lifts away from any UI element.
+                if (finger.phase == TouchPhase.Ended && !EventSystem.current.IsPointerOverGameObject(finger.fingerId))
                 {
                     lp = finger.position;
 

@@ -124,8 +124,8 @@ public class GameManager : MonoBehaviour
         {
             goAnimObj.SetActive(true);
             if (currCar != null)
-                Destroy(currCar);
-            // Destroying the component leaves any older car object in the scene.
+                Destroy(currCar.gameObject);
+            // Any other car in the scene loses only its controller.
             Destroy(FindObjectOfType<CarController>());
             currCar = Instantiate(cars[currCarID], spanPos.position, Quaternion.identity);
             CoinsCollected = ZombiesKilled = 0;

@@ -26,9 +26,8 @@ public class Weapon : MonoBehaviour
     public void Shoot()
     {
         Vector2 firePointPosition = new Vector2(firePoint.position.x, firePoint.position.y);
-        // The point's own position is passed as direction, so the aim follows where the weapon
-        // sits in the world.
-        RaycastHit2D hit = Physics2D.Raycast(firePointPosition, firePointPosition, 5, whatToHit);
+        // The ray runs along the barrel, the fire point's right.
+        RaycastHit2D hit = Physics2D.Raycast(firePointPosition, firePoint.right, 5, whatToHit);
         if (Time.time >= timeToSpawnEffect)
         {
             Effect();
@@ -37,7 +36,7 @@ public class Weapon : MonoBehaviour
             timeToSpawnEffect = Time.time + 1 / effectSpawnRate; //It calculated the effec spawned rate to mimic the fire rate.
         }
 
-        Debug.DrawLine(firePointPosition, (firePointPosition) * 50, Color.blue);
+        Debug.DrawLine(firePointPosition, firePointPosition + (Vector2)firePoint.right * 50, Color.blue);
         // Only colliders whose name contains "Zombie" take damage, through SendMessage to
         // DecreaseHealth.
         if (hit.collider != null && hit.collider.name.Contains("Zombie"))

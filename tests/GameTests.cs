@@ -171,7 +171,12 @@ public class GameTests
     public void SwipesJumpSlamAndWipe()
     {
         Drive(100);
+        // A finger lifted over a button is no swipe.
+        UnityEngine.EventSystems.EventSystem.current.pointersOverUI.Add(0);
         Do("wait 0.2", "swipe up");
+        Assert.False(Car.inJump);
+        UnityEngine.EventSystems.EventSystem.current.pointersOverUI.Clear();
+        Do("swipe up");
         Assert.True(Car.inJump && Car.rb.velocity.y > 0);
         Do("wait 0.3");
         Assert.True(GM.airTimer.timeText.gameObject.activeSelf);

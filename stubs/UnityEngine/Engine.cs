@@ -105,6 +105,7 @@ namespace UnityEngine
             Time.time = 0;
             Time.timeScale = 1;
             Input.acceleration = Vector3.zero;
+            EventSystems.EventSystem.current.pointersOverUI.Clear();
             Input.touches = new Touch[0];
             Random.Seed();
         }

@@ -217,6 +217,7 @@ namespace UnityEngine
         }
 
         public Transform Find(string n) { return children.Find(c => c.name == n); }
+        public Vector3 right { get { float a = rotation.eulerAngles.z / Mathf.Rad2Deg; return new Vector3((float)Math.Cos(a), (float)Math.Sin(a), 0); } }
         public void Translate(Vector3 v) { position += v; }
         public void Rotate(Vector3 euler) { rotation = Quaternion.Euler(0, 0, rotation.eulerAngles.z + euler.z); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }

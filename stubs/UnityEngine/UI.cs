@@ -60,7 +60,9 @@ namespace UnityEngine.EventSystems
     public class EventSystem
     {
         public static EventSystem current { get; } = new EventSystem();
-        public bool IsPointerOverGameObject() { return false; }
+        // Set by the host: the pointers over a UI element, -1 for the mouse and finger ids for touches.
+        public readonly HashSet<int> pointersOverUI = new HashSet<int>();
+        public bool IsPointerOverGameObject(int pointerId = -1) { return pointersOverUI.Contains(pointerId); }
     }
 }
 
