@@ -44,8 +44,6 @@ public class UIManager : MonoBehaviour
 
     void Start()
     {
-        Debug.Log("CommitOne");
-        Debug.Log("CommitTwo");
         // carObjs is indexed in step with carItems. screens[1] must hold at least as many
         // UICarItem as there are carItems entries.
         carObjs = screens[1].GetComponentsInChildren<UICarItem>();
