@@ -63,7 +63,7 @@ public class BoostPickup : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
         // player?;
-        if (collision.tag == "Player")
+        if (collision.tag == GameManager.PLAYER)
         {
             //boostType status
             switch (boostType)

@@ -31,7 +31,7 @@ public class GameOver : MonoBehaviour
         totalCurrency.text = totalReward.ToString();
 
         // The best score is kept per car id, and only a larger whole distance replaces it.
-        string leaderBoardKey = string.Format("{0}{1}", "CAR_SCORE_", GameManager.Instance.currCarID);
+        string leaderBoardKey = string.Format("{0}{1}", UIManager.SCORE, GameManager.Instance.currCarID);
         int prevScore = PlayerPrefs.GetInt(leaderBoardKey, 0);
         if (prevScore < distRew)
         {

@@ -6,7 +6,7 @@ public class MoveTrail : MonoBehaviour
     int rotSpeed;
     public void Awake()
     {
-        GetComponent<Renderer>().sortingLayerName = "Foreground";
+        GetComponent<Renderer>().sortingLayerName = GameManager.FORGROUND;
         // Rotation runs at half the move speed, so 230 turns at 115 degrees a second.
         rotSpeed = moveSpeed / 2;
     }

@@ -17,7 +17,7 @@ public class Zombie : MonoBehaviour
     private void OnTriggerStay2D(Collider2D collision)
     {
         // Stay fires every physics step while overlapping, so Shoot is called repeatedly.
-        if (collision.name == "Weapon")
+        if (collision.name == GameManager.WEAPON)
         {
             GameManager.currCar.weapon.Shoot();
         }
@@ -29,13 +29,13 @@ public class Zombie : MonoBehaviour
         // disabled.
         if (alreadyHit)
             return;
-        if (collision.name == "Spark")
+        if (collision.name == GameManager.SPARK)
         {
             GameManager.currCar.spark.StartShock(transform);
             // "s" and the default "b" are Animator trigger names.
             Dead("s");
         }
-        else if (collision.tag == "Player")
+        else if (collision.tag == GameManager.PLAYER)
         {
             Dead();
         }
