@@ -4,6 +4,7 @@ using UnityEngine.Events;
 using System;
 using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
+using GAME_ENUM;
 
 
 [Serializable]
@@ -50,7 +51,7 @@ public class UIManager : MonoBehaviour
         SetUpCarStuff();
         scrollRect.horizontalNormalizedPosition = 0f;
 
-        ShowScreen(0);
+        ShowScreen(SCREENS.MAIN_MENU);
     }
 
     /// <summary>
@@ -138,7 +139,7 @@ public class UIManager : MonoBehaviour
             SetUpCarStuff();
         }
 
-        if (id == 0)
+        if (id == SCREENS.MAIN_MENU)
         {
             AdsManager.Instance.RefereshAdBtn();
 
