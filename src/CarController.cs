@@ -241,7 +241,7 @@ public class CarController : MonoBehaviour
 
         currentNitroDur = GameManager.GetBoostValue(BoosterType.NitroBoost);
         if (!NitroActive && mini)
-            currentNitroDur = 2; ;
+            currentNitroDur = 2;
         NitroActive = true;
     }
     #endregion
