@@ -7,7 +7,7 @@ public class BoosterManager : MonoBehaviour
 {
     // generic booster sprite
     public Sprite transSprite;
-    // abmient livens up info.
+    // description text of the info dialog.
     public Text descText;
     // booster data such as text, sprite.
     public BoosterData[] boosterData;
@@ -18,7 +18,7 @@ public class BoosterManager : MonoBehaviour
 
     // Gets List of equipped boosters
     private UIEquippedBooster[] equippedBoosters;
-    // as they are StartIn children need to opt for execution order
+    // booster items in children, gathered in Start for execution order
     private UIBoosterItem[] boosters;
     // merely animation
     public CoinAnim coinAnim;
