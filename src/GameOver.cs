@@ -18,13 +18,13 @@ public class GameOver : MonoBehaviour
         int distRew = (int)GameManager.Instance.Distance;
         gameoverItems[0].SetValue(gameOverItemText[0],GameManager.Instance.Distance.ToString(), distRew/4, false);
         // Each zombie killed is worth 2 coins.
-        int zombReq = 2 * GameManager.Instance.ZombiesKilled;
-        gameoverItems[1].SetValue(gameOverItemText[1], GameManager.Instance.ZombiesKilled.ToString(), zombReq, false);
+        int zombRew = 2 * GameManager.Instance.ZombiesKilled;
+        gameoverItems[1].SetValue(gameOverItemText[1], GameManager.Instance.ZombiesKilled.ToString(), zombRew, false);
         // Collected coins are multiplied by the CoinX2 value, 1 by default and 2 with the boost.
         int coinColl = GameManager.Instance.CoinsCollected * GameManager.GetBoostValue(BoosterType.CoinX2);
         gameoverItems[2].SetValue(gameOverItemText[2], GameManager.Instance.CoinsCollected.ToString(), coinColl, false);
 
-        int totalReward = distRew / 4 + zombReq + coinColl;
+        int totalReward = distRew / 4 + zombRew + coinColl;
 
         // The reward is added on every enable, so showing this screen again pays out again.
         GameManager.Instance.Coins += totalReward;
